@@ -13,9 +13,9 @@ public class AI_Button : MonoBehaviour
 
     void Start()
     {
-        // Starts at 0, not 1, so the first Click advances to 2 (two-player) while single-player is
-        // shown as selected below.
-        mode = 0;
+        // Starts at 1, matching single-player shown as selected below, so the first Click advances
+        // to 2 (two-player).
+        mode = 1;
 
         //一人
         c_g.mode = 1;

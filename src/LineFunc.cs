@@ -47,9 +47,9 @@ public class LineFunc : MonoBehaviour
 
     public void InitialData() {
         pause = false;
-        // FSpeedUpTime is not reset here, so falling-speed steps already passed stay passed on
-        // restart.
+        // Both speed-up steps start over, as resetGame puts the charge and falling speeds back.
         SpeedUpTime = 0;
+        FSpeedUpTime = 0;
         gameObject.transform.position = c_g.line_startPos;
     }
 
