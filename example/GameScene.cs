@@ -10,6 +10,8 @@ using UnityEngine.UI;
 
 public class GameScene
 {
+    public const float FrameTime = 1f / 60;
+
     public readonly Core_Game core;
     public readonly AI_PlayerB ai;
     public readonly Camera camera;
@@ -193,6 +195,15 @@ public class GameScene
         Set(core, "CameraFuncZone", fallZone);
         Set(core, "BG_Infinite", background);
         Set(core, "mode3_Tips_Obj", tips);
+    }
+
+    /// <summary>
+    /// Runs that many seconds of frames.
+    /// </summary>
+    public static void Wait(float seconds)
+    {
+        for (int i = (int)Math.Round(seconds / FrameTime); i > 0; i--)
+            EngineLoop.RunFrame(FrameTime);
     }
 
     /// <summary>

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public static class Program
 {
-    const float FrameTime = 1f / 60;
+    const float FrameTime = GameScene.FrameTime;
     static GameScene scene;
 
     static readonly Dictionary<string, (int arguments, string usage)> commands = new Dictionary<string, (int, string)>
@@ -44,16 +44,16 @@ public static class Program
             else if (words.Length <= command.arguments)
                 Console.WriteLine("usage: " + command.usage);
             else
-                Run(words, command.usage);
+                RunCommand(words, command.usage);
         }
     }
 
     // A number that does not parse shows the usage; a script's error is shown as the Unity player logs it, and play goes on.
-    static void Run(string[] words, string usage)
+    static void RunCommand(string[] words, string usage)
     {
         try
         {
-            if (Run(words))
+            if (Handle(words))
                 EngineLoop.RunFrame(FrameTime);
         }
         catch (FormatException)
@@ -67,7 +67,7 @@ public static class Program
     }
 
     // Carries out one command; true where it was an input, which the next frame then handles.
-    static bool Run(string[] words)
+    static bool Handle(string[] words)
     {
         switch (words[0])
         {
@@ -98,8 +98,7 @@ public static class Program
                 target?.SendMessage(words[2]);
                 return target != null;
             case "wait":
-                for (int i = (int)Math.Round(Number(words[1]) / FrameTime); i > 0; i--)
-                    EngineLoop.RunFrame(FrameTime);
+                GameScene.Wait(Number(words[1]));
                 return false;
             default:
                 Show();

@@ -28,8 +28,7 @@ public class JobTests : Round
     [InlineData(3)]
     public void RoundStartsAfterTheTransitionWithItsModesSetUp(int mode)
     {
-        while (Core.mode != mode)
-            scene.modeButton.Click();
+        Choose(mode);
         Core.RestartGame();
         Wait(0.4f);
         Assert.True(Core.StartMenu.activeSelf);

@@ -7,7 +7,7 @@ using Xunit;
 // Builds the example's scene for each test and plays it as the example program does.
 public abstract class Round
 {
-    protected const float Frame = 1f / 60;
+    protected const float Frame = GameScene.FrameTime;
     protected GameScene scene;
 
     protected Round()
@@ -26,17 +26,18 @@ public abstract class Round
     protected Rigidbody2D PonyBody => scene.pony.GetComponent<Rigidbody2D>();
     protected GameObject[] Cages => Object.FindObjectsOfType<CageFunc>().Select(c => c.gameObject).ToArray();
 
-    protected static void Wait(float seconds)
+    protected static void Wait(float seconds) => GameScene.Wait(seconds);
+
+    protected void Choose(int mode)
     {
-        for (int i = (int)System.Math.Round(seconds / Frame); i > 0; i--)
-            EngineLoop.RunFrame(Frame);
+        while (Core.mode != mode)
+            scene.modeButton.Click();
     }
 
     // Chooses the mode on the menu, presses start and waits out the transition.
     protected void Begin(int mode)
     {
-        while (Core.mode != mode)
-            scene.modeButton.Click();
+        Choose(mode);
         Core.RestartGame();
         Wait(0.6f);
     }
