@@ -55,6 +55,7 @@ public static class Program
         {
             if (Handle(words))
                 EngineLoop.RunFrame(FrameTime);
+            Input.touches = new Touch[0];
         }
         catch (FormatException)
         {
@@ -66,7 +67,7 @@ public static class Program
         }
     }
 
-    // Carries out one command; true where it was an input, which the next frame then handles.
+    // Carries out one command; true where it was an input, which the next frame then handles (a touch lasts that frame).
     static bool Handle(string[] words)
     {
         switch (words[0])
@@ -76,9 +77,7 @@ public static class Program
             case "touch":
                 if (!scene.Touch(Number(words[1]), Number(words[2])))
                     Console.WriteLine("the cage side's button is off: the AI drops the cages in this mode");
-                EngineLoop.RunFrame(FrameTime);
-                Input.touches = new Touch[0];
-                return false;
+                return true;
             case "drag":
                 return Drag(new Vector2(Number(words[1]), Number(words[2])));
             case "release":
