@@ -243,6 +243,14 @@ public class GameScene
         return enabled;
     }
 
+    /// <summary>
+    /// How far the object is turned about z, in degrees.
+    /// </summary>
+    public static float Turn(Transform t)
+    {
+        return (float)(2 * Math.Atan2(t.localRotation.z, t.localRotation.w) * 180 / Math.PI);
+    }
+
     static GameObject Make(string name, Transform parent, float x, float y, params Type[] components)
     {
         var obj = new GameObject(name, components);

@@ -202,7 +202,7 @@ public static class Program
     static void Show()
     {
         Core_Game core = scene.core;
-        string turn = core.gameOver_normal.activeSelf ? $" (turned {Angle(core.gameOver_normal.transform.localRotation):F0} degrees)" : "";
+        string turn = core.gameOver_normal.activeSelf ? $" (turned {GameScene.Turn(core.gameOver_normal.transform):F0} degrees)" : "";
         Console.WriteLine($"screen: menu {Up(core.StartMenu)}, controller {Up(core.ControllerUI)}, game-over panel {Up(core.gameOver_normal)}{turn}, " +
                           $"height panel {Up(core.gameOver_infinite)}, tips panel {Count<mode3_Tips_Func>()}, transition {Count<delSelf>()}");
         Console.WriteLine($"mode {core.mode}: " + string.Join(", ", scene.modeIcons.Select(i => $"{i.gameObject.name} x{i.transform.localScale.x:F2} {i.color}")));
@@ -223,7 +223,7 @@ public static class Program
         Console.WriteLine("cages: " + (cages.Length == 0 ? "none" : string.Join("; ", cages.Select(c =>
         {
             Rigidbody2D rb = c.GetComponent<Rigidbody2D>();
-            return $"{c.gameObject.name} at {(Vector2)c.transform.position} turned {Angle(c.transform.localRotation):F0}, gravity {rb.gravityScale:F2}, {rb.bodyType}";
+            return $"{c.gameObject.name} at {(Vector2)c.transform.position} turned {GameScene.Turn(c.transform):F0}, gravity {rb.gravityScale:F2}, {rb.bodyType}";
         }))));
 
         string height = core.LineObj.activeSelf ? $"height text {scene.line.HeightText.text}, line y {scene.line.transform.position.y:F2}, " : "";
@@ -244,11 +244,5 @@ public static class Program
     static int Count<T>() where T : MonoBehaviour
     {
         return UnityEngine.Object.FindObjectsOfType<T>().Length;
-    }
-
-    // The turn about z in degrees.
-    static float Angle(Quaternion rotation)
-    {
-        return (float)(2 * Math.Atan2(rotation.z, rotation.w) * 180 / Math.PI);
     }
 }

@@ -63,5 +63,5 @@ public abstract class Round
         return Cages.Last();
     }
 
-    protected static float Turn(Transform t) => 2 * System.MathF.Atan2(t.localRotation.z, t.localRotation.w) * 180 / System.MathF.PI;
+    protected static float Turn(Transform t) => GameScene.Turn(t);
 }
