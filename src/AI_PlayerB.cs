@@ -43,7 +43,8 @@ public class AI_PlayerB : MonoBehaviour
 
     /// <summary>
     /// The checks run in priority order. An empty stock never fires, a full stock always fires
-    /// (even while saving), saving holds otherwise, and only then does the wait timer decide.
+    /// and ends the saving, saving holds otherwise, and only then does the wait timer decide, so
+    /// the rest of a saved stock follows at the strategy's wait.
     /// </summary>
     bool StrategySum()  //戦略を処理して、cageを作るかどうかを返す
     {
@@ -77,6 +78,7 @@ public class AI_PlayerB : MonoBehaviour
         //cageの数が最大なら、今すぐ発射する
         if (cageNow == cageMax)
         {
+            save = false;
             return true;
         }
     

@@ -77,13 +77,14 @@ public class RuleTests : Round
         Wait(0.2f);
         Assert.Single(Cages);
 
+        // Saving holds the stock until it is full; the full stock's launch lets the whole of it go.
         Strategy("Strategy_save");
-        Wait(8.6f);
+        Wait(12.4f);
         Assert.Equal(2, scene.cageSide.get_cageCountNow());
         Assert.Single(Cages);
-        Wait(4.2f);
-        Assert.Equal(2, Cages.Length);
-        Assert.Equal(2, scene.cageSide.get_cageCountNow());
+        Wait(2);
+        Assert.Equal(4, Cages.Length);
+        Assert.Equal(0, scene.cageSide.get_cageCountNow());
     }
 
     void Strategy(string name)

@@ -169,11 +169,6 @@ namespace UnityEngine
             active = value;
         }
 
-        public T AddComponent<T>() where T : Component
-        {
-            return (T)AddComponent(typeof(T));
-        }
-
         public Component AddComponent(Type type)
         {
             return Attach((Component)Activator.CreateInstance(type, true));
