@@ -125,7 +125,7 @@ public static class Program
             case "jump":
                 return OnScreen(scene.jumpButton, "the jump button", scene.pony.Jump);
             case "tips":
-                mode3_Tips_Func tips = UnityEngine.Object.FindObjectsOfType<mode3_Tips_Func>().LastOrDefault();
+                mode3_Tips_Func tips = Newest<mode3_Tips_Func>();
                 return OnScreen(tips?.gameObject, "the tips panel", () => tips.Click());
             case "pinkie":
                 return OnScreen(scene.pinkieCloud.gameObject, "the Pinkie cloud", scene.pinkieCloud.Click);
@@ -175,12 +175,12 @@ public static class Program
             case "feet": found = scene.feet; break;
             case "ground": found = scene.ground; break;
             case "fruit": found = scene.core.FruitObj; break;
-            case "cage": found = Newest<CageFunc>(); break;
-            case "icewall": found = Newest<JumpAbilityFunc>(); break;
+            case "cage": found = Newest<CageFunc>()?.gameObject; break;
+            case "icewall": found = Newest<JumpAbilityFunc>()?.gameObject; break;
             case "freeze": found = scene.freezeZone; break;
             case "clear": found = scene.clearZone; break;
             case "fall": found = scene.fallZone; break;
-            case "transition": found = Newest<delSelf>(); break;
+            case "transition": found = Newest<delSelf>()?.gameObject; break;
             case "pinkie": found = scene.pinkiePie; break;
             default:
                 Console.WriteLine("no object is called " + name + "; the names are pony, feet, ground, fruit, cage, icewall, freeze, clear, fall, transition and pinkie");
@@ -194,9 +194,9 @@ public static class Program
         return found;
     }
 
-    static GameObject Newest<T>() where T : MonoBehaviour
+    static T Newest<T>() where T : MonoBehaviour
     {
-        return UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault()?.gameObject;
+        return UnityEngine.Object.FindObjectsOfType<T>().LastOrDefault();
     }
 
     static void Show()
