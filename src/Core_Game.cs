@@ -119,12 +119,12 @@ public class Core_Game : MonoBehaviour
             cage_rigidbody.gravityScale =0;
         }
         GameObject pony = paC.gameObject;
-        Rigidbody2D p_rigidboby = pony.GetComponent<Rigidbody2D>();
+        Rigidbody2D p_rigidbody = pony.GetComponent<Rigidbody2D>();
         // Velocity and gravity are zeroed before the body is made Static. That way it holds its
         // position now and has no stored motion if its body type is changed back later.
-        p_rigidboby.velocity = new Vector2(0,0);
-        p_rigidboby.gravityScale = 0 ;
-        p_rigidboby.bodyType = RigidbodyType2D.Static;
+        p_rigidbody.velocity = new Vector2(0,0);
+        p_rigidbody.gravityScale = 0 ;
+        p_rigidbody.bodyType = RigidbodyType2D.Static;
         //硬编码了
         pause = true;
         paC.pause = true;

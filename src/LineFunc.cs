@@ -99,10 +99,10 @@ public class LineFunc : MonoBehaviour
         if(SpeedUpTime >= CageSpeedUp_onHeight.Length) //Count All
             return;
         if(finalHeight() >= CageSpeedUp_onHeight[SpeedUpTime]) {
-            const float defautV = 1f;
+            const float defaultV = 1f;
             // Ratio entries are speed-ups: a ratio of 2 gives a charge cost multiplier of 0.5, so
             // charging takes half as long.
-            float ratio = defautV / CageSpeedUp_ratio[SpeedUpTime];
+            float ratio = defaultV / CageSpeedUp_ratio[SpeedUpTime];
             c_g.setChargeSpeed(ratio);
             SpeedUpTime++;
         }
