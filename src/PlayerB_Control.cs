@@ -119,13 +119,13 @@ public class PlayerB_Control : MonoBehaviour
     }
 
     void createCage(Vector2 position) {
-        Vector2 testScreenToWorldPos = Camera.main.ScreenToWorldPoint(position);
+        Vector2 worldPos = Camera.main.ScreenToWorldPoint(position);
         int cageObjNow = Random.Range(0, CageObj.Length);
         // Cages are used first-in-first-out: slot 0 drops, the rest shift left, and a new random
         // cage fills the last slot.
         if(cageCountNow > 0) {
             GameObject clone = Instantiate(CageObj[cageNow[0]], 
-                                            testScreenToWorldPos, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
+                                            worldPos, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
             // Scales the prefab's own gravity, so falling speed acts relative to each cage type.
             clone.GetComponent<Rigidbody2D>().gravityScale *= CageFallingSpeed;
 

@@ -35,11 +35,11 @@ public class Raindrop : MonoBehaviour
         }
         else {
             // Fraction of life used, from 0 to 1.
-            float size = life / lifetime;
-            if(size >= 0.7f) {
+            float lifeUsed = life / lifetime;
+            if(lifeUsed >= 0.7f) {
                 // Fades over the last 30% of life: 1 at 0.7, about 0 at 1.0 (0.3 × 3.4 = 1.02),
                 // clamped at 0.
-                float ratio = 1f - (size - 0.7f) * 3.4f;
+                float ratio = 1f - (lifeUsed - 0.7f) * 3.4f;
                 if(ratio < 0)
                     ratio = 0;
                 Color sp_color = sprite.color;

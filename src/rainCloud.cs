@@ -39,27 +39,27 @@ public class rainCloud : MonoBehaviour
         rainDrop.transform.localPosition = testPos;
         Raindrop rd = rainDrop.GetComponent<Raindrop>();
         // One random factor of ±10% is shared by every property of a drop.
-        float func = Random.Range(0.9f, 1.1f);
+        float randomFactor = Random.Range(0.9f, 1.1f);
         switch(level) {
             case 1:
                 // Higher levels are smaller, slower, fainter and live longer, so they read as
                 // farther away.
-                rd.size = 1 * func;
-                rd.Speed = 8 * func;
-                rd.alpha = 1 * func;
-                rd.lifetime = 1 * func;
+                rd.size = 1 * randomFactor;
+                rd.Speed = 8 * randomFactor;
+                rd.alpha = 1 * randomFactor;
+                rd.lifetime = 1 * randomFactor;
                 break;
             case 2:
-                rd.size = 0.8f * func;
-                rd.Speed = 0.8f * 8 * func;
-                rd.alpha = 0.8f * func;
-                rd.lifetime = 1.25f * func;
+                rd.size = 0.8f * randomFactor;
+                rd.Speed = 0.8f * 8 * randomFactor;
+                rd.alpha = 0.8f * randomFactor;
+                rd.lifetime = 1.25f * randomFactor;
                 break;
             case 3:
-                rd.size = 0.6f * func;
-                rd.Speed = 0.6f * 8 * func;
-                rd.alpha = 0.6f * func;
-                rd.lifetime = 1.67f * func;
+                rd.size = 0.6f * randomFactor;
+                rd.Speed = 0.6f * 8 * randomFactor;
+                rd.alpha = 0.6f * randomFactor;
+                rd.lifetime = 1.67f * randomFactor;
                 break;
         }
         rd.initial_raindrop();
