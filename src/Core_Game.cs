@@ -188,7 +188,7 @@ public class Core_Game : MonoBehaviour
         // Passing false for worldPositionStays places the animation using the top layer's local
         // layout rather than keeping the prefab's world position. Being on the top layer keeps it
         // drawn over the game-over panels.
-        GameObject transAnim= Instantiate(transAnim_restart, UI_TopLayer, false);   
+        Instantiate(transAnim_restart, UI_TopLayer, false);
 
         //GameOver界面得先存活到转场动画开始
         Invoke("resetGame",0.5f);

@@ -33,10 +33,9 @@ public class rainCloud : MonoBehaviour
         const float dropMinY = -0.42f, dropMaxY = 0f;
         float x = Random.Range(cloudMinX, cloudMaxX);
         float y = Random.Range(dropMinY, dropMaxY);
-        Vector2 testPos = new Vector2(x, y);
         // Parented to the cloud so the position below is in cloud space.
         GameObject rainDrop = Instantiate(rainObj, gameObject.transform, false);
-        rainDrop.transform.localPosition = testPos;
+        rainDrop.transform.localPosition = new Vector2(x, y);
         Raindrop rd = rainDrop.GetComponent<Raindrop>();
         // One random factor of ±10% is shared by every property of a drop.
         float randomFactor = Random.Range(0.9f, 1.1f);
