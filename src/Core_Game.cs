@@ -92,7 +92,7 @@ public class Core_Game : MonoBehaviour
             gameOver_normal.SetActive(true);
             // Both winners share one panel. A rotation of 0 shows it the right way up for the Pony
             // side.
-            gameOver_normal.transform.localRotation = Quaternion.Euler(new Vector3(0,0,0));
+            gameOver_normal.transform.localRotation = Quaternion.identity;
         }else if(winner=="Cage"){
             //平方野索！
             gameOver_normal.SetActive(true);

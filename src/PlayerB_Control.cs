@@ -125,7 +125,7 @@ public class PlayerB_Control : MonoBehaviour
         // cage fills the last slot.
         if(cageCountNow > 0) {
             GameObject clone = Instantiate(CageObj[cageNow[0]], 
-                                            worldPos, Quaternion.Euler(new Vector3(0f, 0f, 0f)));
+                                            worldPos, Quaternion.identity);
             // Scales the prefab's own gravity, so falling speed acts relative to each cage type.
             clone.GetComponent<Rigidbody2D>().gravityScale *= CageFallingSpeed;
 
