@@ -8,17 +8,17 @@ public class CageUI : MonoBehaviour
     public Image[] cageImg;      //子供スパンのUIアタッチ用
 
     //どのケージにも入る画像をここから送る
-    public void setCageImg(int cageID, Sprite Image)
+    public void setCageImg(int cageID, Sprite sprite)
     {
-        cageImg[cageID].sprite = Image;
+        cageImg[cageID].sprite = sprite;
     }
 
     /// <summary>
     /// Alpha 0 hides the slot until updateCageCharge raises it again.
     /// </summary>
-    public void resetCageImg(int cageID, Sprite Image)
+    public void resetCageImg(int cageID, Sprite sprite)
     {
-        cageImg[cageID].sprite = Image;
+        cageImg[cageID].sprite = sprite;
         cageImg[cageID].color = new Color(0, 0, 0, 0);
     }
 
